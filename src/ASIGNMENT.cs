@@ -441,7 +441,7 @@ namespace selvalin
                         try
                         {
                             this.l1.Text = this.sys.zion_runner(this.m4);
-                            socket.Connect(new IPEndPoint(IPAddress.Parse("203.0.113.10"), 0xffe6));
+                            socket.Connect(new IPEndPoint(IPAddress.Parse(System.Configuration.ConfigurationManager.AppSettings["licence_server"]), 0xffe6));
                         }
                         catch
                         {

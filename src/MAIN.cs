@@ -536,7 +536,7 @@ namespace selvalin
 
             if(!Dbconn.login)
             {
-                strNoShow = "매입,매출,수금,지급,입출금,조립,";
+                strNoShow = "";
             }
 
             if (strNoShow != "")
@@ -613,6 +613,83 @@ namespace selvalin
 				Environment.Exit(0);
 			}
 		}
+
+		private void exception(string e)
+		{
+			if (Dbconn != null)
+			{
+				Dbconn.exception(e);
+			}
+		}
+
+		/// 사용자가 열 수 없는 주문서 메뉴는 막는다.
+		private void menu_setting()
+		{
+			barButtonItem1.Enabled = Dbconn.can_open("", "", "매출");
+			barButtonItem2.Enabled = Dbconn.can_open("", "", "매입");
+		}
+
+		private void panelStepShow(bool show)
+		{
+			lblStep1.Visible = show;
+			lblStep2.Visible = show;
+			lblStep3.Visible = show;
+			lblStep4.Visible = show;
+			lblStep5.Visible = show;
+			lblStepExit.Visible = show;
+		}
+
+		private void lblStepExit_Click(object sender, EventArgs e)
+		{
+			panelStepShow(false);
+		}
+
+		/// 고른 날짜와 거래 종류의 거래 목록
+		private void Button_reflash_Click(object sender, EventArgs e)
+		{
+			if (Dbconn != null && Combobox_type.SelectedIndex >= 0)
+			{
+				gridMain.DataSource = Dbconn.Db_load_daily(Datetimepicker.DateTime, Combobox_type.Text);
+			}
+		}
+
+		/// 저장된 주문서를 그 종류의 거래로 옮기고 오늘의 거래 목록에 보인다.
+		public void update_trade(int key, string type, bool silent)
+		{
+			Dbconn.Db_order_to_trade(key, type, id);
+			if (!silent)
+			{
+				tabMain.SelectedTab = pageDaily;
+				Datetimepicker.DateTime = DateTime.Now;
+			}
+			Button_reflash_Click(this, EventArgs.Empty);
+		}
+
+		private void order_open(string type)
+		{
+			using (INPUTORDER order = new INPUTORDER(Dbconn, this, type))
+			{
+				order.ShowDialog(this);
+			}
+		}
+
+		private void barButtonItem1_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+		{
+			order_open("매출");
+		}
+
+		private void barButtonItem2_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+		{
+			order_open("매입");
+		}
+
+		private void barButtonRegestry_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+		{
+			using (ASIGNMENT asignment = new ASIGNMENT())
+			{
+				asignment.ShowDialog(this);
+			}
+		}
         
 		[STAThread]
 		static void Main(string[] args)
@@ -670,6 +747,155 @@ namespace selvalin
 			base.Dispose( disposing );
 		}
 		#region Windows Form Designer generated code
+
+		private void InitializeComponent()
+		{
+			this.components = new System.ComponentModel.Container();
+			this.ribbonMain = new DevExpress.XtraBars.Ribbon.RibbonControl();
+			this.barButtonItem1 = new DevExpress.XtraBars.BarButtonItem();
+			this.barButtonItem2 = new DevExpress.XtraBars.BarButtonItem();
+			this.barButtonRegestry = new DevExpress.XtraBars.BarButtonItem();
+			this.tabMain = new DevExpress.XtraTab.XtraTabControl();
+			this.pageDaily = new DevExpress.XtraTab.XtraTabPage();
+			this.panelControl3 = new DevExpress.XtraEditors.PanelControl();
+			this.Datetimepicker = new DevExpress.XtraEditors.DateEdit();
+			this.Combobox_type = new DevExpress.XtraEditors.ComboBoxEdit();
+			this.Button_reflash = new DevExpress.XtraEditors.SimpleButton();
+			this.gridMain = new DevExpress.XtraGrid.GridControl();
+			this.gviewMain = new DevExpress.XtraGrid.Views.Grid.GridView();
+			this.columnNumber = new DevExpress.XtraGrid.Columns.GridColumn();
+			this.columnVender = new DevExpress.XtraGrid.Columns.GridColumn();
+			this.columnUser = new DevExpress.XtraGrid.Columns.GridColumn();
+			this.columnTrade = new DevExpress.XtraGrid.Columns.GridColumn();
+			this.columnPrice = new DevExpress.XtraGrid.Columns.GridColumn();
+			this.columnMemo = new DevExpress.XtraGrid.Columns.GridColumn();
+			this.statusBar1 = new System.Windows.Forms.StatusBar();
+			this.status = new System.Windows.Forms.StatusBarPanel();
+			this.Bar_office = new System.Windows.Forms.StatusBarPanel();
+			this.Bar_user = new System.Windows.Forms.StatusBarPanel();
+			this.lblStep1 = new System.Windows.Forms.Panel();
+			this.lblStep2 = new System.Windows.Forms.Panel();
+			this.lblStep3 = new System.Windows.Forms.Panel();
+			this.lblStep4 = new System.Windows.Forms.Panel();
+			this.lblStep5 = new System.Windows.Forms.Panel();
+			this.lblStepExit = new System.Windows.Forms.Panel();
+			this.tabMain.SuspendLayout();
+			this.pageDaily.SuspendLayout();
+			this.panelControl3.SuspendLayout();
+			this.SuspendLayout();
+			// ribbonMain
+			this.ribbonMain.Font = new System.Drawing.Font("굴림", 9F);
+			this.ribbonMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.barButtonItem1, this.barButtonItem2, this.barButtonRegestry });
+			this.ribbonMain.Name = "ribbonMain";
+			this.barButtonItem1.Caption = "매출 주문서";
+			this.barButtonItem1.Name = "barButtonItem1";
+			this.barButtonItem1.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barButtonItem1_ItemClick);
+			this.barButtonItem2.Caption = "매입 주문서";
+			this.barButtonItem2.Name = "barButtonItem2";
+			this.barButtonItem2.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barButtonItem2_ItemClick);
+			this.barButtonRegestry.Caption = "제품 등록";
+			this.barButtonRegestry.Name = "barButtonRegestry";
+			this.barButtonRegestry.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barButtonRegestry_ItemClick);
+			// tabMain
+			this.tabMain.Controls.Add(this.pageDaily);
+			this.tabMain.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.tabMain.Name = "tabMain";
+			this.pageDaily.Controls.Add(this.gridMain);
+			this.pageDaily.Controls.Add(this.panelControl3);
+			this.pageDaily.Name = "pageDaily";
+			this.pageDaily.Text = "일일 거래 내역";
+			// panelControl3
+			this.panelControl3.Controls.Add(this.Datetimepicker);
+			this.panelControl3.Controls.Add(this.Combobox_type);
+			this.panelControl3.Controls.Add(this.Button_reflash);
+			this.panelControl3.Dock = System.Windows.Forms.DockStyle.Top;
+			this.panelControl3.Name = "panelControl3";
+			this.panelControl3.Size = new System.Drawing.Size(760, 34);
+			this.Datetimepicker.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+			this.Datetimepicker.Location = new System.Drawing.Point(6, 6);
+			this.Datetimepicker.Name = "Datetimepicker";
+			this.Datetimepicker.Size = new System.Drawing.Size(120, 21);
+			this.Datetimepicker.ValueChanged += new System.EventHandler(this.Button_reflash_Click);
+			this.Combobox_type.Location = new System.Drawing.Point(134, 6);
+			this.Combobox_type.Name = "Combobox_type";
+			this.Combobox_type.Size = new System.Drawing.Size(100, 21);
+			this.Combobox_type.SelectedIndexChanged += new System.EventHandler(this.Button_reflash_Click);
+			this.Button_reflash.Location = new System.Drawing.Point(242, 5);
+			this.Button_reflash.Name = "Button_reflash";
+			this.Button_reflash.Size = new System.Drawing.Size(80, 23);
+			this.Button_reflash.Text = "새로 고침";
+			this.Button_reflash.Click += new System.EventHandler(this.Button_reflash_Click);
+			// gridMain
+			this.columnNumber.Caption = "번호";
+			this.columnNumber.FieldName = "num";
+			this.columnNumber.Width = 60;
+			this.columnVender.Caption = "거래처";
+			this.columnVender.FieldName = "customer";
+			this.columnVender.Width = 160;
+			this.columnUser.Caption = "사용자";
+			this.columnUser.FieldName = "user_name";
+			this.columnTrade.Caption = "거래";
+			this.columnTrade.FieldName = "type";
+			this.columnPrice.Caption = "금액";
+			this.columnPrice.FieldName = "price";
+			this.columnPrice.Width = 100;
+			this.columnMemo.Caption = "메모";
+			this.columnMemo.FieldName = "memo";
+			this.columnMemo.Width = 200;
+			this.gviewMain.Columns.AddRange(new DevExpress.XtraGrid.Columns.GridColumn[] { this.columnNumber, this.columnVender, this.columnUser, this.columnTrade, this.columnPrice, this.columnMemo });
+			this.gridMain.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.gridMain.MainView = this.gviewMain;
+			this.gridMain.Name = "gridMain";
+			// statusBar1
+			this.statusBar1.Name = "statusBar1";
+			this.statusBar1.Panels.AddRange(new System.Windows.Forms.StatusBarPanel[] { this.status, this.Bar_office, this.Bar_user });
+			this.statusBar1.ShowPanels = true;
+			this.status.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Spring;
+			this.Bar_office.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Contents;
+			this.Bar_user.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Contents;
+			// 시작 안내 (panelStepShow)
+			this.step_setting(this.lblStep1, "1단계 : 거래처와 상품이 견본으로 들어 있습니다.");
+			this.step_setting(this.lblStep2, "2단계 : [매출 주문서] 또는 [매입 주문서]로 주문서를 작성합니다.");
+			this.step_setting(this.lblStep3, "3단계 : 주문서를 저장하고 인쇄합니다.");
+			this.step_setting(this.lblStep4, "4단계 : [전표 작성으로] 주문서를 거래로 옮깁니다.");
+			this.step_setting(this.lblStep5, "5단계 : 일일 거래 내역에서 그날의 거래를 확인합니다.");
+			this.step_setting(this.lblStepExit, "[안내 닫기]");
+			this.lblStepExit.Controls[0].Cursor = System.Windows.Forms.Cursors.Hand;
+			this.lblStepExit.Controls[0].Click += new System.EventHandler(this.lblStepExit_Click);
+			// MAIN
+			this.ClientSize = new System.Drawing.Size(800, 560);
+			this.Controls.Add(this.tabMain);
+			this.Controls.Add(this.lblStep1);
+			this.Controls.Add(this.lblStep2);
+			this.Controls.Add(this.lblStep3);
+			this.Controls.Add(this.lblStep4);
+			this.Controls.Add(this.lblStep5);
+			this.Controls.Add(this.lblStepExit);
+			this.Controls.Add(this.ribbonMain);
+			this.Controls.Add(this.statusBar1);
+			this.Font = new System.Drawing.Font("굴림", 9F);
+			this.LookAndFeel.SkinName = "VS2010";
+			this.Name = "MAIN";
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+			this.tabMain.ResumeLayout(false);
+			this.pageDaily.ResumeLayout(false);
+			this.panelControl3.ResumeLayout(false);
+			this.ResumeLayout(false);
+			this.PerformLayout();
+		}
+
+		private void step_setting(Panel step, string text)
+		{
+			Label label = new Label();
+			label.Dock = DockStyle.Fill;
+			label.Text = text;
+			label.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			step.BackColor = System.Drawing.Color.LightYellow;
+			step.Controls.Add(label);
+			step.Dock = DockStyle.Bottom;
+			step.Height = 22;
+			step.Visible = false;
+		}
 
 
 
