@@ -264,30 +264,30 @@ namespace selvalin
             Font font = new Font("굴림", 9f);
             Brush brush = Brushes.Black;
             float y = 60;
-            e.Graphics.DrawString(Dbconn.office_title, new Font("굴림", 14f, FontStyle.Bold), brush, 60, y);
-            e.Graphics.DrawString(Text, new Font("굴림", 12f), brush, 60, y += 30);
-            e.Graphics.DrawString("거래처 : " + Textbox_user.Text, font, brush, 60, y += 30);
-            e.Graphics.DrawString("일  자 : " + System.DateTime.Now.ToString("yyyy-MM-dd"), font, brush, 60, y += 18);
-            e.Graphics.DrawString("상품명", font, brush, 60, y += 30);
-            e.Graphics.DrawString("구분", font, brush, 260, y);
-            e.Graphics.DrawString("수량", font, brush, 320, y);
-            e.Graphics.DrawString("단가", font, brush, 400, y);
-            e.Graphics.DrawString("공급가액", font, brush, 490, y);
-            e.Graphics.DrawString("세액", font, brush, 590, y);
+            e.Graphics.DrawString(Dbconn.office_title, new Font("굴림", 14f, FontStyle.Bold), brush, 40, y);
+            e.Graphics.DrawString(Text, new Font("굴림", 12f), brush, 40, y += 30);
+            e.Graphics.DrawString("거래처 : " + Textbox_user.Text, font, brush, 40, y += 30);
+            e.Graphics.DrawString("일  자 : " + System.DateTime.Now.ToString("yyyy-MM-dd"), font, brush, 40, y += 18);
+            e.Graphics.DrawString("상품명", font, brush, 40, y += 30);
+            e.Graphics.DrawString("구분", font, brush, 200, y);
+            e.Graphics.DrawString("수량", font, brush, 250, y);
+            e.Graphics.DrawString("단가", font, brush, 310, y);
+            e.Graphics.DrawString("공급가액", font, brush, 390, y);
+            e.Graphics.DrawString("세액", font, brush, 470, y);
             decimal supply = 0;
             decimal tax = 0;
             foreach (System.Data.DataRow line in lines.Rows)
             {
-                e.Graphics.DrawString(line["name"].ToString(), font, brush, 60, y += 18);
-                e.Graphics.DrawString(Convert_type2((int)line["sub_type"]), font, brush, 260, y);
-                e.Graphics.DrawString(com(line["unit"].ToString(), true, "unit"), font, brush, 320, y);
-                e.Graphics.DrawString(com(line["stock_price"].ToString(), true, "price"), font, brush, 400, y);
-                e.Graphics.DrawString(com_clong(line["supply_price"].ToString(), true), font, brush, 490, y);
-                e.Graphics.DrawString(com_clong(line["tax_price"].ToString(), true), font, brush, 590, y);
+                e.Graphics.DrawString(line["name"].ToString(), font, brush, 40, y += 18);
+                e.Graphics.DrawString(Convert_type2((int)line["sub_type"]), font, brush, 200, y);
+                e.Graphics.DrawString(com(line["unit"].ToString(), true, "unit"), font, brush, 250, y);
+                e.Graphics.DrawString(com(line["stock_price"].ToString(), true, "price"), font, brush, 310, y);
+                e.Graphics.DrawString(com_clong(line["supply_price"].ToString(), true), font, brush, 390, y);
+                e.Graphics.DrawString(com_clong(line["tax_price"].ToString(), true), font, brush, 470, y);
                 supply += (decimal)line["supply_price"];
                 tax += (decimal)line["tax_price"];
             }
-            e.Graphics.DrawString("공급가액 " + com_clong(supply.ToString(), true) + "   세액 " + com_clong(tax.ToString(), true) + "   합계 " + com_clong((supply + tax).ToString(), true), font, brush, 60, y += 30);
+            e.Graphics.DrawString("공급가액 " + com_clong(supply.ToString(), true) + "   세액 " + com_clong(tax.ToString(), true) + "   합계 " + com_clong((supply + tax).ToString(), true), font, brush, 40, y += 30);
         }
 
         private void InitializeComponent()

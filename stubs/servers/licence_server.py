@@ -7,6 +7,7 @@ import socketserver
 class Refuse(socketserver.BaseRequestHandler):
     def handle(self):
         self.request.sendall(b"0000REFUSE\0\0")
+        print("refused a registration from %s" % self.client_address[0], flush=True)
 
 
 socketserver.ThreadingTCPServer.allow_reuse_address = True
