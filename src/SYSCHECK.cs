@@ -57,13 +57,14 @@ namespace selvalin
 		}
 
 		/// 이 컴퓨터의 이름에서 얻은 40 자리 숫자
-		public string system_s5
+		public readonly string system_s5 = machine_digits();
+
+		private static string machine_digits()
 		{
-			get
+			using (SHA1 sha1 = SHA1.Create())
 			{
-				byte[] hash = SHA1.Create().ComputeHash(Encoding.UTF8.GetBytes(Environment.MachineName));
 				StringBuilder digits = new StringBuilder();
-				foreach (byte b in hash)
+				foreach (byte b in sha1.ComputeHash(Encoding.UTF8.GetBytes(Environment.MachineName)))
 				{
 					digits.Append((b % 100).ToString("00"));
 				}
