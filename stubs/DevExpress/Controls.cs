@@ -364,15 +364,5 @@ namespace DevExpress.XtraGrid
             }
             return base.ProcessDialogKey(keyData);
         }
-
-        protected override bool ProcessDataGridViewKey(KeyEventArgs e)
-        {
-            if (e.KeyData == Keys.Enter)
-            {
-                OnKeyPress(new KeyPressEventArgs('\r'));
-                return true;
-            }
-            return base.ProcessDataGridViewKey(e);
-        }
     }
 }
