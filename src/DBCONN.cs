@@ -88,6 +88,12 @@ namespace selvalin
 
 		public void exception(string ee)
 		{
+			write_exception(ee);
+		}
+
+		/// err.log 에 오류를 남긴다. 자료 파일을 열기 전에도(MAIN 의 업데이트 파일 복사, Main) 쓴다.
+		public static void write_exception(string ee)
+		{
 			try
 			{
 				DataSet set = new DataSet();

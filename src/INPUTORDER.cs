@@ -520,6 +520,7 @@ namespace selvalin
             System.Drawing.Brush drawBrush = new SolidBrush(System.Drawing.Color.Black);
             drawGraphics.DrawString("처리중입니다.", base.Font, drawBrush, 80, 10);
             drawGraphics.DrawString("잠시만 기다려 주십시요...", base.Font, drawBrush, 50, 28);
+            drawBrush.Dispose();
         }
 
         private void gridMain_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)

@@ -371,10 +371,7 @@ namespace selvalin
 			}
 			catch(System.Exception e)
 			{
-				if(Dbconn != null)
-				{
-					Dbconn.exception(e.ToString());
-				}
+				exception(e.ToString());
 			}
 
 			sys = new SYSCHECK();
@@ -616,10 +613,7 @@ namespace selvalin
 
 		private void exception(string e)
 		{
-			if (Dbconn != null)
-			{
-				Dbconn.exception(e);
-			}
+			DBCONN.write_exception(e);
 		}
 
 		/// 사용자가 열 수 없는 주문서 메뉴는 막는다.
@@ -732,8 +726,10 @@ namespace selvalin
 					System.Windows.Forms.MessageBox.Show("프로그램이 이미 실행되어 있습니다.");
 				}
 			}
-			catch
+			catch(System.Exception e)
 			{
+				DBCONN.write_exception(e.ToString());
+				System.Windows.Forms.MessageBox.Show(e.Message);
 			}
 		}
 

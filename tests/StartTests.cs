@@ -22,11 +22,25 @@ namespace selvalin.Tests
                 Fixture.Call(serial, "Button_trial_Click", null, null);
                 Assert.Equal(DialogResult.OK, serial.DialogResult);
             }
-            using (MAIN main = new MAIN(false, true, "-1", ""))
+            // An update file that can't be copied over update.exe (a folder in the way) is logged in err.log.
+            string log = Path.Combine(Application.StartupPath, "err.log");
+            File.Delete(log);
+            File.WriteAllText(Path.Combine(Application.StartupPath, "update1.exe"), "");
+            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "update.exe", "update1.exe"));
+            try
             {
-                Assert.Equal("이지판매재고관리 10 라이트 체험판-", main.Text);
-                Assert.Equal("사업장명 : ", Fixture.Field<StatusBarPanel>(main, "Bar_office").Text);
-                Assert.Equal("사용자 : 관리자", Fixture.Field<StatusBarPanel>(main, "Bar_user").Text);
+                using (MAIN main = new MAIN(false, true, "-1", ""))
+                {
+                    Assert.Equal("이지판매재고관리 10 라이트 체험판-", main.Text);
+                    Assert.Equal("사업장명 : ", Fixture.Field<StatusBarPanel>(main, "Bar_office").Text);
+                    Assert.Equal("사용자 : 관리자", Fixture.Field<StatusBarPanel>(main, "Bar_user").Text);
+                }
+                Assert.Contains("System.IO.File.Copy", File.ReadAllText(log));
+            }
+            finally
+            {
+                File.Delete(Path.Combine(Application.StartupPath, "update1.exe"));
+                Directory.Delete(Path.Combine(Application.StartupPath, "update.exe"), true);
             }
         }
 
