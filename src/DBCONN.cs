@@ -117,7 +117,7 @@ namespace selvalin
 			}
 		}
 
-		public bool ChecK_db_version()
+		public bool Check_db_version()
 		{
 			version = Db_select("SELECT version FROM config").Rows[0]["version"].ToString();
 			return version == program_version;

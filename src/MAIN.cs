@@ -395,7 +395,7 @@ namespace selvalin
 				
 				user_num = -1;
 
-                if(!Dbconn.ChecK_db_version())
+                if(!Dbconn.Check_db_version())
                 {
                     MessageBox.Show(Dbconn.version.ToString());
                 }
@@ -517,11 +517,11 @@ namespace selvalin
 			this.Text = stitle+"-"+Dbconn.office_title;
 			Bar_office.Text = "사업장명 : "+Dbconn.office_title;
            
-            CheckSHowDaily();
+            CheckShowDaily();
 			statusBar1.Refresh();
 		}
 
-        public void CheckSHowDaily()
+        public void CheckShowDaily()
         {
             string strNoShow = "";
             strNoShow += Dbconn.can_open("", "", "매입") ? "" : "매입,";

@@ -78,9 +78,9 @@ namespace selvalin.Tests
         public void Db_version_check_leaves_the_files_version()
         {
             DBCONN db = new DBCONN(false);
-            Assert.True(db.ChecK_db_version());
+            Assert.True(db.Check_db_version());
             db.Db_execute("UPDATE config SET version = ?", "9.0");
-            Assert.False(db.ChecK_db_version());
+            Assert.False(db.Check_db_version());
             Assert.Equal("9.0", db.version);
         }
 
