@@ -514,7 +514,6 @@ namespace selvalin
 			this.Text = stitle+"-"+Dbconn.office_title;
 			status.Text = this.Text;
 
-			this.Text = stitle+"-"+Dbconn.office_title;
 			Bar_office.Text = "사업장명 : "+Dbconn.office_title;
            
             CheckShowDaily();
@@ -541,7 +540,7 @@ namespace selvalin
                 strNoShow = "(" + strNoShow.Substring(0, strNoShow.Length - 1) + ")";
             }
 
-            Bar_user.Text = Bar_user.Text = "사용자 : " + id+ strNoShow;
+            Bar_user.Text = "사용자 : " + id+ strNoShow;
 
         }
 
