@@ -501,12 +501,12 @@ namespace selvalin
 
         private void show_wait()
         {
-            // On forms narrower than the 280-pixel panel it is pinned 10 pixels from the left;
-            // otherwise it is centred, e.g. width 680 gives x = 200.
-            if (base.Size.Width < 280)
+            // On forms narrower than the panel it is pinned 10 pixels from the left; otherwise it
+            // is centred, e.g. width 680 gives x = 200 for the 280-pixel panel.
+            if (base.Size.Width < Panel_wait.Width)
                 Panel_wait.Location = new Point(10, Panel_wait.Location.Y);
             else
-                Panel_wait.Location = new Point((base.Size.Width - 280) / 2, Panel_wait.Location.Y);
+                Panel_wait.Location = new Point((base.Size.Width - Panel_wait.Width) / 2, Panel_wait.Location.Y);
             Panel_wait.Show();
             // Refresh paints the panel at once, since the work that follows may block the message
             // loop.
@@ -516,10 +516,9 @@ namespace selvalin
 
         private void Panel_wait_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
         {
-            System.Drawing.Graphics drawGraphics = e.Graphics;
             System.Drawing.Brush drawBrush = new SolidBrush(System.Drawing.Color.Black);
-            drawGraphics.DrawString("처리중입니다.", base.Font, drawBrush, 80, 10);
-            drawGraphics.DrawString("잠시만 기다려 주십시요...", base.Font, drawBrush, 50, 28);
+            e.Graphics.DrawString("처리중입니다.", base.Font, drawBrush, 80, 10);
+            e.Graphics.DrawString("잠시만 기다려 주십시요...", base.Font, drawBrush, 50, 28);
             drawBrush.Dispose();
         }
 
