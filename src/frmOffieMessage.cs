@@ -19,7 +19,7 @@ namespace selvalin
 
 		private LabelControl lblState;
 
-		private SimpleButton btnProducts;
+		private SimpleButton btnOk;
 
 		private SimpleButton simpleButton1;
 
@@ -56,7 +56,7 @@ namespace selvalin
 			}
 		}
 
-		private void btnProducts_Click(object sender, EventArgs e)
+		private void btnOk_Click(object sender, EventArgs e)
 		{
 			base.Close();
 		}
@@ -75,7 +75,7 @@ namespace selvalin
 			ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(frmOffieMessage));
 			this.groupBox2 = new GroupBox();
 			this.lblState = new LabelControl();
-			this.btnProducts = new SimpleButton();
+			this.btnOk = new SimpleButton();
 			this.simpleButton1 = new SimpleButton();
 			this.lblPath = new LabelControl();
 			this.groupBox2.SuspendLayout();
@@ -100,15 +100,15 @@ namespace selvalin
 			this.lblState.Size = new Size(199, 23);
 			this.lblState.TabIndex = 23;
 			this.lblState.Text = "자료 파일이 존재하지 않습니다.";
-			this.btnProducts.Anchor = (AnchorStyles.Bottom | AnchorStyles.Left);
-			this.btnProducts.Appearance.Font = new Font("굴림", 9f);
-			this.btnProducts.Appearance.Options.UseFont = true;
-			this.btnProducts.Location = new Point(230, 122);
-			this.btnProducts.Name = "btnProducts";
-			this.btnProducts.Size = new Size(69, 25);
-			this.btnProducts.TabIndex = 2;
-			this.btnProducts.Text = "확  인";
-			this.btnProducts.Click += new EventHandler(this.btnProducts_Click);
+			this.btnOk.Anchor = (AnchorStyles.Bottom | AnchorStyles.Left);
+			this.btnOk.Appearance.Font = new Font("굴림", 9f);
+			this.btnOk.Appearance.Options.UseFont = true;
+			this.btnOk.Location = new Point(230, 122);
+			this.btnOk.Name = "btnOk";
+			this.btnOk.Size = new Size(69, 25);
+			this.btnOk.TabIndex = 2;
+			this.btnOk.Text = "확  인";
+			this.btnOk.Click += new EventHandler(this.btnOk_Click);
 			this.simpleButton1.Anchor = (AnchorStyles.Bottom | AnchorStyles.Left);
 			this.simpleButton1.Appearance.Font = new Font("굴림", 9f);
 			this.simpleButton1.Appearance.Options.UseFont = true;
@@ -131,7 +131,7 @@ namespace selvalin
 			base.AutoScaleMode = AutoScaleMode.Font;
 			base.ClientSize = new Size(311, 159);
 			base.Controls.Add(this.simpleButton1);
-			base.Controls.Add(this.btnProducts);
+			base.Controls.Add(this.btnOk);
 			base.Controls.Add(this.groupBox2);
 			base.FormBorderStyle = FormBorderStyle.FixedDialog;
 			base.Icon = (Icon)componentResourceManager.GetObject("$this.Icon");
