@@ -460,8 +460,8 @@ namespace selvalin
 			
 				set_title();
 
-				string[] array = Dbconn.Db_load_admin_serial();
-                clsEasyFax.WebID = array[1];
+				string[] admin_serial = Dbconn.Db_load_admin_serial();
+                clsEasyFax.WebID = admin_serial[1];
                 
 				SelvaLin_Common.main = this;
 			}
